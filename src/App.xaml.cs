@@ -1,0 +1,26 @@
+using System.Windows;
+using SevenZip;
+
+namespace Decompress
+{
+    /// <summary>
+    /// Interaction logic for App.xaml
+    /// </summary>
+    public partial class App : Application
+    {
+        private static string[] _commandLineArguments;
+
+        public static string[] CommandLineArguments
+        {
+            get
+            {
+                return _commandLineArguments;
+            }
+        }
+
+        private void AppStartup(object sender, StartupEventArgs e)
+        {
+            _commandLineArguments = e.Args;
+        }
+    }
+}

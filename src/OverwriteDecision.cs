@@ -1,0 +1,8 @@
+namespace Decompress
+{
+  public enum OverwriteDecision
+  {
+    Yes = 0,
+    No = 1
+  }
+}
