@@ -1,5 +1,5 @@
 using System.Windows;
-using SevenZip;
+using SharpSevenZip;
 
 namespace Decompress
 {

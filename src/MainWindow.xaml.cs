@@ -3,7 +3,8 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Shapes;
-using SevenZip;
+using SharpSevenZip;
+using SharpSevenZip.EventArguments;
 using System.IO;
 using System.Collections.ObjectModel;
 using System.Text.RegularExpressions;
@@ -29,7 +30,7 @@ namespace Decompress
         string libraryFileName = applicationPath + @"\7z.dll";
 
         // Setting path of 7-Zip library
-        SevenZipBase.SetLibraryPath(libraryFileName);
+        SharpSevenZipBase.SetLibraryPath(libraryFileName);
 
         if (App.CommandLineArguments.Length == 0)
           return;
@@ -42,7 +43,7 @@ namespace Decompress
 
         // Extracting current archive file
         string outDirectory = System.IO.Path.GetDirectoryName(archiveFileName);
-        SevenZipExtractor extractor = new SevenZipExtractor(archiveFileName);
+        SharpSevenZipExtractor extractor = new SharpSevenZipExtractor(archiveFileName);
 
         if (!IsSingleFileOrSingleRootFolder(extractor.ArchiveFileData))
           outDirectory += @"\" + System.IO.Path.GetFileNameWithoutExtension(archiveFileName);
@@ -70,7 +71,7 @@ namespace Decompress
       labelCurrentFile.Content = string.Format("Current File: {0}", e.FileInfo.FileName);
     }
 
-    private void Extracting(object sender, SevenZip.ProgressEventArgs e)
+    private void Extracting(object sender, SharpSevenZip.EventArguments.ProgressEventArgs e)
     {
       // Updating extraction progress bar
       progressBarTotal.Value += e.PercentDelta;
@@ -97,7 +98,7 @@ namespace Decompress
 
     private void ExtractionFinished(object sender, EventArgs e)
     {
-      ((SevenZipExtractor)sender).Dispose();
+      ((SharpSevenZipExtractor)sender).Dispose();
       Application.Current.Shutdown();
     }
 
