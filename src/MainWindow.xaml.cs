@@ -42,7 +42,7 @@ namespace Decompress
         Title = "Extracting: \"" + App.CommandLineArguments[0] + "\"...";
 
         // Extracting current archive file
-        string outDirectory = System.IO.Path.GetDirectoryName(archiveFileName);
+        string outDirectory = System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(archiveFileName));
         SharpSevenZipExtractor extractor = new SharpSevenZipExtractor(archiveFileName);
 
         if (!IsSingleFileOrSingleRootFolder(extractor.ArchiveFileData))
