@@ -46,7 +46,12 @@ namespace Decompress
     private void WindowClosing(object sender, CancelEventArgs e)
     {
       if (DialogResult != true)
+      {
+        // Closed without a choice: overwrite nothing more while the program closes
+        _decisionResult = OverwriteDecision.No;
+        _decisionToAll = true;
         Application.Current.Shutdown();
+      }
     }
   }
 }
